@@ -20,12 +20,12 @@ public class Teleport : MonoBehaviour {
   public void TeleportRandomly() {
     // Pick a random location.  Make sure it's not too close.
     Vector3 direction = Random.onUnitSphere;
-    // The height is kept at 0.5 to 1 of the direction, so the object always appears above the
-    // centre.
+    // The height is kept at 0.5 to 1 of the direction before it is normalized, so the object
+    // always appears above the centre.
     direction.y = Mathf.Clamp(direction.y, 0.5f, 1f);
     // The distance is between 1.5 and 3.5 units.
     float distance = 2f * Random.value + 1.5f;
 
-    transform.localPosition = direction * distance;
+    transform.localPosition = direction.normalized * distance;
   }
 }
