@@ -27,13 +27,14 @@ public class MosaEvent : MonoBehaviour {
 
         m_OriginRot = m_RotSpeed;
 
-        // The event is added to the shared clip at 0.5 seconds and calls PlayMosaEvent on any
-        // receiver the animator finds.
+        // The event is added to the shared clip at 0.5 seconds, once however many times this
+        // starts, and calls PlayMosaEvent on any receiver the animator finds.
         AnimationEvent a_Event = new AnimationEvent();
         a_Event.time = 0.5f;
         a_Event.functionName = "PlayMosaEvent";
 
-        m_MosaClip.AddEvent(a_Event);
+        if (!System.Array.Exists(m_MosaClip.events, e => e.functionName == a_Event.functionName))
+            m_MosaClip.AddEvent(a_Event);
 	}
 	
 	// Update is called once per frame

@@ -41,7 +41,7 @@ public class PermissionChecker : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape) && m_popup != null)
         {
             m_popup.Hide();
         }

@@ -9,8 +9,8 @@ public class PermissionPopup : MonoBehaviour {
     [SerializeField] Text m_description;
 
     /// <summary>
-    /// The callback is stored and runs once on Hide, then it is cleared so a second Hide does
-    /// nothing.
+    /// The callback is stored and runs once on Hide; it is cleared before it runs, so a second Hide
+    /// does nothing and a Show from within it keeps its own callback and stays shown.
     /// </summary>
     public void Show(Action hideCallback = null)
     {
@@ -31,12 +31,13 @@ public class PermissionPopup : MonoBehaviour {
 
     public void Hide()
     {
+        gameObject.SetActive(false);
+
         if (callback != null)
         {
-            callback();
+            Action lc_Callback = callback;
             callback = null;
+            lc_Callback();
         }
-
-        gameObject.SetActive(false);
     }
 }

@@ -39,7 +39,7 @@ public class RayMoveController : MonoBehaviour
     void Update()
     {
         // Once the gaze timer fills, input is frozen until a scene loads, except when the target
-        // name is not recognised.
+        // name is not recognised or its animal is locked.
         if (m_IsExit)
             return;
 
@@ -98,6 +98,14 @@ public class RayMoveController : MonoBehaviour
                         else if (GlobalVariance.gvEnableAnimals[f_nLevelName])
                         {
                             lc_FadeManager.FadeOut(m_ExitRay._sceneName);
+                        }
+                        else
+                        {
+                            m_ExitRay = null;
+                            m_TimerSlider.fillAmount = 0;
+                            m_TimerSlider.enabled = true;
+
+                            m_IsExit = false;
                         }
                     }
                     else

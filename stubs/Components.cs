@@ -312,8 +312,8 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length;
-        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
-        public void AddEvent(AnimationEvent e) => events.Add(e);
+        public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+        public void AddEvent(AnimationEvent e) => events = [.. events, e];
     }
 
     public class Animator : Behaviour
@@ -333,7 +333,7 @@ namespace UnityEngine
         {
             if (clip == null || clip.length <= 0) return;
             float from = m_Time, to = m_Time += Time.deltaTime * speed;
-            foreach (AnimationEvent e in clip.events.ToArray())
+            foreach (AnimationEvent e in clip.events)
                 for (float loop = MathF.Floor(from / clip.length) * clip.length; loop <= to; loop += clip.length)
                     if (from < loop + e.time && loop + e.time <= to) gameObject.SendMessage(e.functionName, e.intParameter);
         }

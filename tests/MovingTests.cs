@@ -98,6 +98,20 @@ public class MovingTests : EngineTest
     }
 
     [Fact]
+    public void AFullGazeAtALockedAnimalLeavesTheGazeWorking()
+    {
+        Go("Scene00_Select", () =>
+        {
+            Exit("Scene03_Seal", new Vector3(0, 0, 5));
+            Exit("Main", new Vector3(5, 0, 0));
+        }, 0);
+        Engine.Run(2.5f);
+        Assert.Equal("Scene00_Select", Application.loadedLevelName);
+        Look(new Vector3(0, 90, 0));
+        RunUntilLoaded("Main", 4);
+    }
+
+    [Fact]
     public void EachNewGazeAtTheMarkerTogglesWalkingAndTheBodyMovesWhereTheCameraLooks()
     {
         WalkObjChecker walk = null;
