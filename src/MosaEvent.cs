@@ -15,7 +15,7 @@ public class MosaEvent : MonoBehaviour {
     Rigidbody m_Rigidbody;
     bool m_IsCollision;
 
-    Vector3 m_Directrion;
+    Vector3 m_Direction;
 
     float m_OriginRot;
 
@@ -49,9 +49,9 @@ public class MosaEvent : MonoBehaviour {
         }
         else
         {
-            Quaternion rot = Quaternion.LookRotation(m_Directrion);
+            Quaternion rot = Quaternion.LookRotation(m_Direction);
             transform.rotation = Quaternion.Slerp(transform.rotation, rot, Time.deltaTime * m_RotSpeed);
-            Debug.DrawRay(transform.position, m_Directrion * 300, Color.red);
+            Debug.DrawRay(transform.position, m_Direction * 300, Color.red);
         }
 	}
 
@@ -73,7 +73,7 @@ public class MosaEvent : MonoBehaviour {
         }
         else
         {
-            m_Rigidbody.velocity += (transform.forward + m_Directrion.normalized);
+            m_Rigidbody.velocity += (transform.forward + m_Direction.normalized);
             if (m_Rigidbody.velocity.magnitude > m_MaxVelocity)
             {
                 m_Rigidbody.velocity = transform.forward * m_MaxVelocity;
@@ -101,21 +101,21 @@ public class MosaEvent : MonoBehaviour {
 
         m_IsCollision = true;
         m_Player.SendMessage("ShakeCamera");
-        m_Directrion = m_Rigidbody.velocity.normalized;
+        m_Direction = m_Rigidbody.velocity.normalized;
 
         // The collision direction is pushed 0.2 further along x, away from zero, so the retreat
         // veers sideways; for example, (0.1, 0, 0.99) becomes (0.3, 0, 0.99) before it is
         // normalized again.
-        if (m_Directrion.x >= 0)
+        if (m_Direction.x >= 0)
         {
-            m_Directrion.x += 0.2f;
+            m_Direction.x += 0.2f;
         }
         else
         {
-            m_Directrion.x -= 0.2f;
+            m_Direction.x -= 0.2f;
         }
 
-        m_Directrion = m_Directrion.normalized;
+        m_Direction = m_Direction.normalized;
     }
 
     IEnumerator CheckDistance()
