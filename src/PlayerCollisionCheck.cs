@@ -52,11 +52,11 @@ public class PlayerCollisionCheck : MonoBehaviour {
             {
                 // The select scene is offered only when at least one animal is enabled; otherwise
                 // Escape goes back to Main.
-                bool b_Flag = false;
+                bool b_AnyEnabled = false;
                 for (int i = 0; i < GlobalVariance.gvEnableAnimals.Length; i++)
-                    b_Flag |= GlobalVariance.gvEnableAnimals[i];
+                    b_AnyEnabled |= GlobalVariance.gvEnableAnimals[i];
 
-                if (b_Flag)
+                if (b_AnyEnabled)
                     m_FadeManager.FadeOut("Scene00_Select");
                 else
                     m_FadeManager.FadeOut("Main");

@@ -69,11 +69,11 @@ public class RayMoveController : MonoBehaviour
                         }
                         else
                         {
-                            bool b_Flag = false;
+                            bool b_AnyEnabled = false;
                             for (int i = 0; i < GlobalVariance.gvEnableAnimals.Length; i++)
-                                b_Flag |= GlobalVariance.gvEnableAnimals[i];
+                                b_AnyEnabled |= GlobalVariance.gvEnableAnimals[i];
 
-                            if (b_Flag)
+                            if (b_AnyEnabled)
                                 lc_FadeManager.FadeOut("Scene00_Select");
                             else
                                 lc_FadeManager.FadeOut("Main");
@@ -88,14 +88,14 @@ public class RayMoveController : MonoBehaviour
                         // The two digits after "Scene" pick the animal index, minus one; for
                         // example, "Scene03_Seal" gives index 2, and "Scene00" gives -1, which
                         // always loads.
-                        string f_LevelName = m_ExitRay._sceneName.Substring(5, 2);
-                        int f_nLevelName = int.Parse(f_LevelName) - 1;
+                        string sceneNumber = m_ExitRay._sceneName.Substring(5, 2);
+                        int animalIndex = int.Parse(sceneNumber) - 1;
 
-                        if(f_nLevelName == - 1)
+                        if(animalIndex == - 1)
                         {
                             lc_FadeManager.FadeOut(m_ExitRay._sceneName);
                         }
-                        else if (GlobalVariance.gvEnableAnimals[f_nLevelName])
+                        else if (GlobalVariance.gvEnableAnimals[animalIndex])
                         {
                             lc_FadeManager.FadeOut(m_ExitRay._sceneName);
                         }
