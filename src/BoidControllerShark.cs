@@ -63,15 +63,15 @@ public class BoidControllerShark : MonoBehaviour {
 
     void Update( )
     {
-        Vector3 theCenter = Vector3.zero;
+        Vector3 theVelocity = Vector3.zero;
 
         foreach( SharkMoving boid in boids)
         {
-            theCenter += boid.GetComponent<Rigidbody>().velocity;
+            theVelocity += boid.GetComponent<Rigidbody>().velocity;
         }
 
         // Awake adds one shark per flockSize iteration, so this is the mean velocity.
-        flockVelocity = theCenter / flockSize;
+        flockVelocity = theVelocity / flockSize;
     }
 
 	public Transform GetShark()
