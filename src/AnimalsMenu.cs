@@ -174,8 +174,7 @@ public class AnimalsMenu : MonoBehaviour
         button.SelectButton();
         ChangeMaterial(m_SelectedButtonNum);
 
-        SpriteButton localbtn = m_AnimalButtons[m_SelectedButtonNum].GetComponentInChildren<SpriteButton>();
-        localbtn.gameObject.SetActive(false);
+        button.gameObject.SetActive(false);
     }
 
     void ChangeMaterial(int buttonNum)

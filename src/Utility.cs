@@ -20,12 +20,8 @@ public class Utility : MonoBehaviour {
 
     public static Vector3 FullSizeSprite(Vector3 scale, SpriteRenderer render, Rect bound)
     {
-        Vector3 newScale = Vector3.zero;
-
         // Scale is set so the rendered size matches the bound; z is forced to 1.
-        newScale = new Vector3(scale.x * (bound.size.x / render.bounds.size.x),
+        return new Vector3(scale.x * (bound.size.x / render.bounds.size.x),
             scale.y * (bound.size.y / render.bounds.size.y), 1f);
-
-        return newScale;
     }
 }
