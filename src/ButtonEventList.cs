@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 public class ButtonEventList : MonoBehaviour
 {
@@ -42,11 +41,11 @@ public class ButtonEventList : MonoBehaviour
         if (__ButtonDepth > 0)
             return;
         // Button 0 picks non-VR mode; any other number picks VR.
-        GlobalVariance.gv3DVRMode = (buttonNum == 0) ? false : true;
+        GlobalVariance.gv3DVRMode = buttonNum != 0;
         UnityAdsHelper helper = GameObject.Find("ADsHelper").GetComponent<UnityAdsHelper>();
         // The scene loads after the ad closes when an ad is loaded, otherwise right away.
         if (helper.isAdLoaded)
-            helper.ShowGoogleADS(new Action(LoadSceneOnAdClosed));
+            helper.ShowGoogleADS(LoadSceneOnAdClosed);
         else LoadSceneOnAdClosed();
     }
 

@@ -47,6 +47,6 @@ public class GlobalVariance
 		if( index >= gvEnableAnimals.Length )
 			return;
 		// Any value but 1, including a missing key, which GetInt returns as 0, counts as locked.
-		gvEnableAnimals[index] = ( PlayerPrefs.GetInt(gvAnimals[index]) == 1 ) ? true : false;
+		gvEnableAnimals[index] = PlayerPrefs.GetInt(gvAnimals[index]) == 1;
 	}
 }
