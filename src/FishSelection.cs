@@ -7,9 +7,9 @@ public class FishSelection : MonoBehaviour {
 	
     void Start()
     {
-        // Assumes seven entries in _menus and _boxes. Only unlocked animals get an active
-        // ExitRaycast on the parent, so only they answer gaze.
-        for(int i=0; i<7; i++)
+        // Assumes an entry in _menus and _boxes for each of the seven openable animals. Only
+        // unlocked animals get an active ExitRaycast on the parent, so only they answer gaze.
+        for(int i=0; i<AnimalsMenu.__OpenAnimalNum; i++)
         {
             GameObject menu = _menus[i].transform.parent.gameObject;
 
